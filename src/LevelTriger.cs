@@ -1,12 +1,5 @@
 using UnityEngine;
 
-public enum TrigerType
-{
-    kStart,
-    kSecret, 
-    kRestart,
-    kBonus
-}
 public class LevelTriger : MonoBehaviour
 {
     public TrigerType trigerType;
