@@ -15,8 +15,8 @@ public class BrakeDisc : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         Vector3 pos = wheal.position;
-        // Only x and y follow the wheel; z becomes the wheel's z minus the disc's current z.
-        pos.z -= gameObject.transform.position.z;
+        // Only x and y follow the wheel; the disc keeps its own z.
+        pos.z = gameObject.transform.position.z;
         gameObject.transform.position = pos;
 	}
 }

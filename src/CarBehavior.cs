@@ -78,11 +78,14 @@ public class CarBehavior : MonoBehaviour {
         rearWheal = gameObject.GetComponents<WheelJoint2D>()[0];
         frontWheal = gameObject.GetComponents<WheelJoint2D>()[1];
         
+        CarSettings _settings = Player.Instance.carSettings;
+        // The motor reads the wheel length from the tyres, so they take the car's radius first.
+        rearWheal.connectedBody.GetComponent<CircleCollider2D>().radius = _settings.suspensionSettings.whealRadius;
+        frontWheal.connectedBody.GetComponent<CircleCollider2D>().radius = _settings.suspensionSettings.whealRadius;
+
         // The motor must exist before the redline and peak-power revs are given to it below.
         engine = new GroundMotor(this);
 
-
-        CarSettings _settings = Player.Instance.carSettings;
         engine.redlineOPHM = _settings.engineSettings.redline;
         engine.maximumHP_OPHM = _settings.engineSettings.maxHP;
 
@@ -130,6 +133,7 @@ public class CarBehavior : MonoBehaviour {
 
         rearWheal.anchor = _settings.suspensionSettings.rearWheal;
         frontWheal.anchor = _settings.suspensionSettings.frontWheal;
+        GameObject.Find("Trailer_test").transform.FindChild("Base").GetComponent<HingeJoint2D>().connectedAnchor = _settings.trailerConnectedAnchor;
 
         
         // Copies the motor values onto the car, where the audio and other scripts read them.

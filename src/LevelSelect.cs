@@ -18,8 +18,8 @@ public class LevelSelect : MonoBehaviour
             for (int i = 0; i < levelsCount; i ++)
             {
                 string objectName;
-                // Names pad numbers below 10 ("Level 01"); index 9 gives "Level 010".
-                if(i < 10) {
+                // Names pad numbers below 10 ("Level 01" … "Level 09").
+                if(i + 1 < 10) {
                     objectName = "Level"+ ' '+ '0' + (i+1);
                 } else {
                     objectName = "Level"+ ' ' + (i+1);
