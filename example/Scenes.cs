@@ -140,7 +140,7 @@ public static class Scenes
     static Transform Tyre(GameObject car, string name, Wheal wheal, float x)
     {
         GameObject tyre = Make(name, car.transform, typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(WhealBehavior));
-        tyre.transform.position = new Vector3(x, 3f, 2f);
+        tyre.transform.position = new Vector3(x, 3f, 3f);
         tyre.GetComponent<WhealBehavior>().wheal = wheal;
         return tyre.transform;
     }
