@@ -73,20 +73,15 @@ namespace UnityEngine
             return map[original];
         }
 
+        /// <summary>
+        /// Takes a GameObject and its tree out of the scene; references to them then test false.
+        /// </summary>
         public static void Destroy(Object obj)
         {
-            GameObject go = obj as GameObject;
-            if (go != null)
-            {
-                go.transform.SetParent(null);
-                GameObject.roots.Remove(go);
-                go.MarkDestroyed();
-            }
-            else
-            {
-                ((Component)obj).gameObject.components.Remove((Component)obj);
-                obj.destroyed = true;
-            }
+            GameObject go = (GameObject)obj;
+            go.transform.SetParent(null);
+            GameObject.roots.Remove(go);
+            go.MarkDestroyed();
         }
     }
 
@@ -118,11 +113,6 @@ namespace UnityEngine
 
         private GameObject()
         {
-        }
-
-        public bool activeSelf
-        {
-            get { return active; }
         }
 
         public bool activeInHierarchy
