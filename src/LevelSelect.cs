@@ -18,7 +18,7 @@ public class LevelSelect : MonoBehaviour
             for (int i = 0; i < levelsCount; i ++)
             {
                 string objectName;
-                // Names pad numbers below 10 ("Level 01" … "Level 09").
+                // Names pad numbers below 10 ("Level 01" to "Level 09").
                 if(i + 1 < 10) {
                     objectName = "Level"+ ' '+ '0' + (i+1);
                 } else {
