@@ -75,14 +75,15 @@ Application.LoadLevel("Menu");
 Engine.Frame();
 GameObject.Find("Canvas").transform.FindChild("Garage").gameObject.SetActive(true);
 GarageButton engine = GameObject.Find("Engine").GetComponent<GarageButton>();
+Button engineButton = engine.transform.FindChild("Button").GetComponent<Button>();
 foreach (GarageButton upgrade in GameObject.Find("Garage").GetComponentsInChildren<GarageButton>())
 {
     Button button = upgrade.transform.FindChild("Button").GetComponent<Button>();
     Say("garage", upgrade.gameObject.name + ": " + upgrade.cost.text + (button.interactable ? "" : " (off)"));
 }
-if (engine.transform.FindChild("Button").GetComponent<Button>().interactable)
+if (engineButton.interactable)
 {
-    engine.transform.FindChild("Button").GetComponent<Button>().onClick.Invoke();
+    engineButton.onClick.Invoke();
 }
 Say("garage", "engine level " + Player.Instance.carSettings.GetUpgradeLevel(UpgradeType.kEngine) + ", coins " + Player.Instance.Coins + ", next: " + engine.cost.text);
 PlayerPrefs.Save();
