@@ -165,7 +165,7 @@ public class CarBehavior : MonoBehaviour {
             // A left keyboard axis value counts as true, which the motor treats as forward.
             bool _axis = verticalAxis < 0f;
             Accelerate(_axis, out motorRear, out motorFront);
-        } else if(controllsState == GameControllsState._kNone || controllsState == GameControllsState._kRight) {
+        } else if(controllsState == GameControllsState._kLeft || controllsState == GameControllsState._kRight) {
             bool _axis = (controllsState == GameControllsState._kLeft);
             Accelerate(_axis, out motorRear, out motorFront);
         } else {

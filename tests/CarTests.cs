@@ -89,6 +89,11 @@ public class CarTests
         Play.Touch(Screen.width * 0.25f);
         Engine.Frames(5);
         Assert.True(car.motorOPHM < revs);
+        Assert.Equal(0f, car.motorSpeed);
+        Assert.True(joints[0].motor.maxMotorTorque > 0f && joints[1].motor.maxMotorTorque > 0f);
+
+        Input.touches = new Touch[0];
+        Engine.Frames(2);
         Assert.Equal(0f, joints[0].motor.maxMotorTorque);
         Assert.Equal(0f, joints[1].motor.maxMotorTorque);
 
@@ -104,6 +109,7 @@ public class CarTests
     public void EachDriveLayoutPutsTheTorqueOnItsWheels(string carFile, bool rear, bool front)
     {
         CarBehavior car = Play.Level(carFile, 1);
+        Play.Touch(Screen.width * 0.75f);
         Engine.Frames(3);
         WheelJoint2D[] joints = car.GetComponents<WheelJoint2D>();
         Assert.Equal(rear, joints[0].motor.maxMotorTorque > 0f);
@@ -127,6 +133,7 @@ public class CarTests
         AudioSource engine = car.GetComponent<AudioSource>();
         ParticleEmitter smoke = car.GetComponentInChildren<ParticleEmitter>();
         Assert.Equal(0f, engine.pitch);
+        Play.Touch(Screen.width * 0.75f);
         Engine.Frames(50);
         Assert.Equal(car.motorOPHM * 0.8f / 6500f, engine.pitch, 4);
         Assert.Equal(30f * engine.pitch, smoke.maxEmission, 4);
@@ -172,12 +179,11 @@ public class CarTests
     }
 
     [Fact]
-    public void WheelContactDecidesTheWheelSpeedOfAnAllWheelDriveCarWhenItBrakes()
+    public void WheelContactDecidesTheWheelSpeedOfAnAllWheelDriveCarWhenItCoasts()
     {
         CarBehavior car = Play.Level("cherokee.xml", 1);
         Transform rear = car.transform.FindChild("Tyre_rear");
         Transform front = car.transform.FindChild("Tyre_front");
-        Play.Touch(Screen.width * 0.25f);
         Engine.Frames(2);
         rear.GetComponent<Rigidbody2D>().angularVelocity = 10f;
         front.GetComponent<Rigidbody2D>().angularVelocity = 20f;
