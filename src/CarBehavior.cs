@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Player car: loads its settings, sets up the wheel joints and drives them from input through the
@@ -96,7 +97,7 @@ public class CarBehavior : MonoBehaviour {
          */
         float dumpingRatio = 0f;
         // Suspension damping comes from the upgrade level; a value that fails to parse gives 0.
-        float.TryParse(_settings.GetSuspensionUpgrade(_settings.GetUpgradeLevel(UpgradeType.kSuspension)).value.ToString(), out dumpingRatio);
+        float.TryParse(_settings.GetSuspensionUpgrade(_settings.GetUpgradeLevel(UpgradeType.kSuspension)).value.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out dumpingRatio);
         JointSuspension2D suspension = rearWheal.suspension;
         suspension.dampingRatio = dumpingRatio;
         // JointSuspension2D is a struct, so the changed copy must be assigned back, and both
@@ -108,7 +109,7 @@ public class CarBehavior : MonoBehaviour {
          * Set MaximumHP
          */
         float maxHp = 0f;
-        float.TryParse(_settings.GetEngineUpgrade(_settings.GetUpgradeLevel(UpgradeType.kEngine)).value.ToString(), out maxHp);
+        float.TryParse(_settings.GetEngineUpgrade(_settings.GetUpgradeLevel(UpgradeType.kEngine)).value.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out maxHp);
         engine.maximumHP = maxHp;
 
 
@@ -120,7 +121,7 @@ public class CarBehavior : MonoBehaviour {
         whealsPhy.bounciness = 0.1f;
         float friction = 0f;
         // Tyre friction comes from the wheels upgrade level; a value that fails to parse gives 0.
-        float.TryParse(_settings.GetWhealsUpgrade(_settings.GetUpgradeLevel(UpgradeType.kWheals)).value.ToString(), out friction);
+        float.TryParse(_settings.GetWhealsUpgrade(_settings.GetUpgradeLevel(UpgradeType.kWheals)).value.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out friction);
         whealsPhy.friction = friction;
         rearWheal.connectedBody.collider2D.sharedMaterial = whealsPhy;
         // The collider is turned off and on again after the material change, so that the new

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using System.Xml;
 using System.Collections.Generic;
 using System;
@@ -90,8 +91,8 @@ public class CarSettings
         { 
             string[] strDot = dots.Split(new char[]{','}); 
             // A failed TryParse sets the value to 0, not the previous one.
-            float.TryParse(strDot[0], out x);
-            float.TryParse(strDot[1], out y);
+            float.TryParse(strDot[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x);
+            float.TryParse(strDot[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
             Vector2 vdotVector2 = new Vector2(x,y);
             colliderPath.Add( vdotVector2 );
 
@@ -99,19 +100,19 @@ public class CarSettings
         //CENTER_OF_MASS
         data = node.Attributes[1].Value;
         string[] center = data.Split(new char[]{','});
-        float.TryParse(center[0], out x);
-        float.TryParse(center[1], out y);
+        float.TryParse(center[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x);
+        float.TryParse(center[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
         centerOfMass = new Vector2(x,y);
         //CONNECTED_ANCHOR
         data = node.Attributes[2].Value;
         string[] connected_anchor = data.Split(new char[]{','});
-        float.TryParse(connected_anchor[0], out x);
-        float.TryParse(connected_anchor[1], out y);
+        float.TryParse(connected_anchor[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x);
+        float.TryParse(connected_anchor[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
         trailerConnectedAnchor = new Vector2(x,y);
         Debug.Log(trailerConnectedAnchor);
         //WHEALS_RADIUS
         data = node.Attributes[3].Value;
-        float.TryParse(data, out x);
+        float.TryParse(data, NumberStyles.Float, CultureInfo.InvariantCulture, out x);
         // This writes into suspensionSettings, so "suspensionConf" has to come before "physics" in
         // the file or this throws on null.
         suspensionSettings.whealRadius = x;
@@ -202,11 +203,11 @@ public class CarSettings
             case "suspensionConf":
                 suspensionSettings = new SuspensionSettings();
                 float frontY, frontX, rearY, rearX;
-                float.TryParse(n.Attributes[0].Value.ToString(), out frontY);
-                float.TryParse(n.Attributes[1].Value.ToString(), out frontX);
+                float.TryParse(n.Attributes[0].Value.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out frontY);
+                float.TryParse(n.Attributes[1].Value.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out frontX);
                 suspensionSettings.frontWheal = new Vector2(frontX, frontY);
-                float.TryParse(n.Attributes[2].Value.ToString(), out rearY);
-                float.TryParse(n.Attributes[3].Value.ToString(), out rearX);
+                float.TryParse(n.Attributes[2].Value.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out rearY);
+                float.TryParse(n.Attributes[3].Value.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out rearX);
                 suspensionSettings.rearWheal = new Vector2(rearX, rearY);
                 break;
             case "config":

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -22,7 +23,7 @@ public class Gear {
             string item = arr[i];
             float val;
             // A part that fails to parse becomes ratio 0.
-            float.TryParse(item, out val);
+            float.TryParse(item, NumberStyles.Float, CultureInfo.InvariantCulture, out val);
             gearRatio[i] = val;
         }
     }

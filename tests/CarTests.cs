@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -124,6 +125,20 @@ public class CarTests
         Assert.Equal(0.81f, car.transform.FindChild("Tyre_front").GetComponent<CircleCollider2D>().radius);
         Assert.Equal(2f * Mathf.PI * 0.81f, car.engine.GetSpeed(60f), 4);
         Assert.Equal(new Vector2(-3.69f, -1.08f), GameObject.Find("Base").GetComponent<HingeJoint2D>().connectedAnchor);
+
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            car = Play.Level("baracuda.xml", 0);
+            Assert.Equal(0.66f, car.transform.FindChild("Tyre_rear").GetComponent<CircleCollider2D>().radius);
+            Assert.Equal(0.8f, car.GetComponent<WheelJoint2D>().suspension.dampingRatio);
+            Assert.Equal(new float[] { 1f, 0.5f }, new Gear().gearRatio);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
