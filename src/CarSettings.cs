@@ -55,6 +55,8 @@ public class CarSettings
         // The stored version is only written after parsing, so a failed parse leaves the reset
         // flag set for the next try.
         ParseData(nodes, wasVersionChanged);
+        // A price reset by a version change is saved with the copy, before the new version.
+        if (wasVersionChanged) SaveUpgrades();
         // Save version
         PlayerPrefs.SetFloat(name + "version", CSConstants.XML_VERSION);
     }

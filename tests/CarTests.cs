@@ -20,6 +20,7 @@ public class CarTests
         Assert.Equal(5, new CarSettings("cherokee.xml").price);
         PlayerPrefs.SetFloat("cherokee.xmlversion", 1f);
         Assert.Equal(6000, new CarSettings("cherokee.xml").price);
+        Assert.Equal(6000, new CarSettings("cherokee.xml").price);
 
         Player.Instance.Coins = 6000;
         new CarSettings("cherokee.xml").BuyCar();
