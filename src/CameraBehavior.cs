@@ -44,17 +44,17 @@ public class CameraBehavior : MonoBehaviour {
         carPos.y += yOffset;
         
         if (isCameraOut) {
-            // Distance is scaled by frame time, so the zoom responds to the car's speed and not to
-            // frame rate.
-            float distance = Vector2.Distance(carPos, _camera.transform.position) * Time.deltaTime * 100f;
+            // Distance the car moved since the last frame.
+            float distance = Vector2.Distance(carPos, _camera.transform.position);
 
             // A stationary car returns early, so the camera keeps its previous position and size.
             if (distance == 0f) {
                 return;
             }
 
-            //Size
-            float temp_size = (distance * 1.3f / 1.5f) * (maxSize - sizeOffset) + sizeOffset;
+            //Size: from the speed, the distance over frame time, where 25 units a second counts as 1,
+            // so that the zoom does not depend on frame rate.
+            float temp_size = (distance / Time.deltaTime / 25f * 1.3f / 1.5f) * (maxSize - sizeOffset) + sizeOffset;
             // Caps the zoom change at sizeStep per frame, which prevents sudden jumps when the car
             // suddenly speeds up.
             if (Mathf.Abs(temp_size - size) > sizeStep) {

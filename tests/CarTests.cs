@@ -178,6 +178,16 @@ public class CarTests
         }
         Assert.True(size > 6f);
 
+        car.GetComponent<CameraBehavior>().sizeStep = 100f;
+        car.transform.position = new Vector3(140f, 4f, 1f);
+        Engine.Frame();
+        size = Camera.main.orthographicSize;
+        Time.timeScale = 0.5f;
+        car.transform.position = new Vector3(144.5f, 4f, 1f);
+        Engine.Frame();
+        Time.timeScale = 1f;
+        Assert.Equal(size, Camera.main.orthographicSize, 4);
+
         Transform disc = car.transform.GetChild(0);
         Transform tyre = car.transform.FindChild("Tyre_rear");
         Assert.Equal(tyre.position.x, disc.position.x);
