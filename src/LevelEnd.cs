@@ -42,7 +42,9 @@ public class LevelEnd : MonoBehaviour
             // All done
         } else {
             //Failed 
-            Player.Instance.analytics.FailContract(contract.id);
+            if(contract.id!=0) {
+              Player.Instance.analytics.FailContract(contract.id);
+            }
             contract.SetState(ContractState._cFailed);
         }
 
