@@ -10,6 +10,7 @@ public class GarageButton : MonoBehaviour
 
     private string label_text;
     private string cost_text;
+    private Color cost_color;
     private Button button;
 
     // Editor SP
@@ -27,6 +28,7 @@ public class GarageButton : MonoBehaviour
     {
         if(cost_text == null) {
             cost_text = cost.text;
+            cost_color = cost.color;
         }
         button = transform.FindChild("Button").GetComponent<Button>();
         CarSettings settings = Player.Instance.carSettings;
@@ -67,6 +69,10 @@ public class GarageButton : MonoBehaviour
         if(!button.interactable)
         {
             cost.color = Color.red;
+        }
+        else
+        {
+            cost.color = cost_color;
         }
     }
     private void SetProgress(int level)
