@@ -42,9 +42,6 @@ public class CarBehavior : MonoBehaviour {
     /// </summary>
     private void LoadGraphics() {
         
-        Sprite _body = null;
-        Sprite _tire = null;
-
         CarSettings _settings = Player.Instance.carSettings;
 
         string prefixPath = "Sprites/";
@@ -162,9 +159,9 @@ public class CarBehavior : MonoBehaviour {
         CurGear = engine.getGear();
 
         if (Input.GetButton("Horizontal")) {
-            float verticalAxis = Input.GetAxis("Horizontal");
+            float horizontalAxis = Input.GetAxis("Horizontal");
             // A left keyboard axis value counts as true, which the motor treats as forward.
-            bool _axis = verticalAxis < 0f;
+            bool _axis = horizontalAxis < 0f;
             Accelerate(_axis, out motorRear, out motorFront);
         } else if(controllsState == GameControllsState._kLeft || controllsState == GameControllsState._kRight) {
             bool _axis = (controllsState == GameControllsState._kLeft);
@@ -236,11 +233,9 @@ public class CarBehavior : MonoBehaviour {
         motorFront = frontWheal.motor;
         motorRear = rearWheal.motor;
 
-        bool _axis = axis;
-
 	    switch (state) {
             case MoveState._kBreak:
-                if (_axis) {
+                if (axis) {
                     // Leaves the brake state only once horizontal speed has the sign matching the
                     // requested direction.
                     if (horizontalSpeed > 0f) {
@@ -258,25 +253,25 @@ public class CarBehavior : MonoBehaviour {
                 }
 	        break;
             case MoveState._kNeitral:
-                engine.Accelerate(_axis);
-                if (_axis) {
+                engine.Accelerate(axis);
+                if (axis) {
                     state = MoveState._kFront;
                 } else {
                     state = MoveState._kRear;
                 }
 	        break;
             case MoveState._kFront:
-                if (_axis) {
-                    engine.Accelerate(_axis);
+                if (axis) {
+                    engine.Accelerate(axis);
                 } else {
                     Breack();
                 }
 	        break;
             case MoveState._kRear:
-	            if (_axis) {
+	            if (axis) {
                     Breack();
 	            } else {
-                    engine.Accelerate(_axis);
+                    engine.Accelerate(axis);
 	            }
 	        break;
         }
@@ -341,17 +336,14 @@ public class CarBehavior : MonoBehaviour {
     }
 
     private bool isCarInAir() {
-        bool t = true;
-        return whealInAirRear && whealInAirFront == t;
+        return whealInAirRear && whealInAirFront;
     }
 
     private bool isRearWhealInAir() {
-        bool t = true;
-        return whealInAirRear == t;
+        return whealInAirRear;
     }
 
     private bool isFrontWhealInAir() {
-        bool t = true;
-        return whealInAirFront == t;
+        return whealInAirFront;
     }
 }
