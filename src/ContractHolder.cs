@@ -116,12 +116,11 @@ public class ContractHolder : MonoBehaviour
     }
     private void ResetStates()
     {
-        bool value = false;
-        transform.FindChild("failed").gameObject.SetActive(value);
-        transform.FindChild("inProgress").gameObject.SetActive(value);
-        transform.FindChild("completed").gameObject.SetActive(value);
-        transform.FindChild("Accept_btn").gameObject.SetActive(value);
-        transform.FindChild("Restart_btn").gameObject.SetActive(value);
+        transform.FindChild("failed").gameObject.SetActive(false);
+        transform.FindChild("inProgress").gameObject.SetActive(false);
+        transform.FindChild("completed").gameObject.SetActive(false);
+        transform.FindChild("Accept_btn").gameObject.SetActive(false);
+        transform.FindChild("Restart_btn").gameObject.SetActive(false);
     }
     /// <summary>
     /// Saves the time left, not the elapsed time: time 60 finished at 45 stores "15".
