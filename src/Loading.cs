@@ -3,26 +3,26 @@ using UnityEngine;
 public class Loading : MonoBehaviour
 {
     public float delay;
-    private float tlld;
+    private float timeLeft;
 
     /// <summary>
     /// A non-zero loadingDelay overrides the inspector delay once, then is cleared.
     /// </summary>
     void Start()
     {
-        tlld = delay;
+        timeLeft = delay;
         if (Player.Instance.loadingDelay != 0)
         {
-            tlld = Player.Instance.loadingDelay;
+            timeLeft = Player.Instance.loadingDelay;
         }
         Player.Instance.loadingDelay = 0;
     }
 
     void Update()
     {
-        tlld -= Time.deltaTime;
+        timeLeft -= Time.deltaTime;
         // After the delay this calls LoadLevel every frame until the scene changes.
-        if (tlld < 0.0f)
+        if (timeLeft < 0.0f)
         {
             Application.LoadLevel(Player.Instance.currentLevel);
         }
