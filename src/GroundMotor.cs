@@ -61,14 +61,14 @@ public class GroundMotor : CarMotor {
 
         // Power curve in revs over peak-power revs, x + x² − x³; at x = 1 it gives exactly
         // maximumHP.
-        currentHP = maximumHP * Mathf.Abs(curToRed() + Mathf.Pow(curToRed(), 2) - Mathf.Pow(curToRed(), 3));
+        currentHP = maximumHP * Mathf.Abs(curToMaxHP() + Mathf.Pow(curToMaxHP(), 2) - Mathf.Pow(curToMaxHP(), 3));
 
         // Speed sign follows the direction, and axis true gives positive speed.
         car.motorSpeed = gearRatio * currentOPHM * (axis ? 1 : -1);
         car.motorHP = currentHP;
     }
 
-    private float curToRed() {
+    private float curToMaxHP() {
         return currentOPHM / maximumHP_OPHM;
     }
     
