@@ -19,7 +19,7 @@ public class CarSettings
     public SuspensionSettings suspensionSettings;
 
     public string engine_sound;
-    private string xmlPath;
+    private string xmlText;
     private string xml_name;
     private XmlDocument file;
 
@@ -44,10 +44,10 @@ public class CarSettings
         file = new XmlDocument();
         file.XmlResolver = null;
         xml_name = name;
-        // CheckSetting returns XML text, not a path: either the saved copy or the built-in
-        // default, which is then stored under the same key.
-        xmlPath = CheckSetting(name);
-        file.LoadXml(xmlPath);
+        // CheckSetting returns either the saved copy or the built-in default, which is then
+        // stored under the same key.
+        xmlText = CheckSetting(name);
+        file.LoadXml(xmlText);
         colliderPath = new List<Vector2>();
 
         XmlNodeList nodes = file.SelectSingleNode("/carsettings").ChildNodes;
@@ -181,7 +181,7 @@ public class CarSettings
                 upgrades = ParseUpgrades(n);
                 break;
             case "sound":
-                engine_sound = n.Attributes[0].Value.ToString();
+                engine_sound = n.Attributes[0].Value;
                 break;
             case "cost":
                 // price comes from the saved copy; 0 means the car is owned.
@@ -205,11 +205,11 @@ public class CarSettings
             case "suspensionConf":
                 suspensionSettings = new SuspensionSettings();
                 float frontY, frontX, rearY, rearX;
-                float.TryParse(n.Attributes[0].Value.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out frontY);
-                float.TryParse(n.Attributes[1].Value.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out frontX);
+                float.TryParse(n.Attributes[0].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out frontY);
+                float.TryParse(n.Attributes[1].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out frontX);
                 suspensionSettings.frontWheal = new Vector2(frontX, frontY);
-                float.TryParse(n.Attributes[2].Value.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out rearY);
-                float.TryParse(n.Attributes[3].Value.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out rearX);
+                float.TryParse(n.Attributes[2].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out rearY);
+                float.TryParse(n.Attributes[3].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out rearX);
                 suspensionSettings.rearWheal = new Vector2(rearX, rearY);
                 break;
             case "config":
@@ -240,39 +240,39 @@ public class CarSettings
     /// </summary>
     private string XmlData_FromStr(string xml)
     {
-        string path = null;
+        string xmlText = null;
         switch (xml)
         {
         case "baracuda.xml":
-            path = CSConstants.BARACUDA_XML;
+            xmlText = CSConstants.BARACUDA_XML;
             break;
         case "swift.xml":
-            path = CSConstants.SWIFT_XML;
+            xmlText = CSConstants.SWIFT_XML;
             break;
         case "cherokee.xml":
-            path = CSConstants.CHEROKEE_XML;
+            xmlText = CSConstants.CHEROKEE_XML;
             break;
         case "evolution.xml":
-            path = CSConstants.EVO_XML;
+            xmlText = CSConstants.EVO_XML;
             break;
                 
         }
-        return path;
+        return xmlText;
     }
     private string CheckSetting(string xml)
     {
-        string path = null;
+        string xmlText = null;
         if (PlayerPrefs.HasKey(xml))
         {
-            path = PlayerPrefs.GetString(xml);
+            xmlText = PlayerPrefs.GetString(xml);
         }
         else
         {
-            path = XmlData_FromStr(xml);
-            PlayerPrefs.SetString(xml, path);
+            xmlText = XmlData_FromStr(xml);
+            PlayerPrefs.SetString(xml, xmlText);
             PlayerPrefs.Save();
         }
-        return path;
+        return xmlText;
     }
     /// <summary>
     /// Returns the new level, or -1 when already at the last level. Coins are not checked here, so
