@@ -12,7 +12,7 @@ public class LevelEnd : MonoBehaviour
         PlayerBehavior delegatedPlayer = GameObject.Find("Car").GetComponent<PlayerBehavior>();
         ContractHolder current_contract = delegatedPlayer.current_contract;
         contract.CopyContract(current_contract);
-        Trailer _trailer = GameObject.Find("Trailer_test").transform.FindChild("Base").transform.FindChild("Trigger").GetComponent<Trailer>();
+        Trailer _trailer = GameObject.Find("Trailer_test").transform.FindChild("Base").FindChild("Trigger").GetComponent<Trailer>();
         // A trailer with no starting cargo counts as failed and pays nothing.
         if(_trailer.st_garbage_count == 0) {
             if(contract.id!=0) {
@@ -23,7 +23,7 @@ public class LevelEnd : MonoBehaviour
             return;
         }
         // Delivery ratio, e.g. 8 of 10 gives 0.8; only a full 1.0 completes the contract.
-        cargo_delivered = (float)_trailer.cr_garbage_count/ (float)_trailer.st_garbage_count;
+        cargo_delivered = (float)_trailer.cr_garbage_count/ _trailer.st_garbage_count;
         Debug.Log("cargo_delivered" + cargo_delivered);
         float ctime = 0.0f;
         // Only the second ":" field of the timer is used as the time.
